@@ -165,9 +165,7 @@ public class GameController : MonoBehaviour
 			velo = 1;
 			myTime += Time.smoothDeltaTime;
 			if (myTime >= PipeTimer) {
-				// The int Range excludes its upper bound, so the last prefab in myPipes is never
-				// picked.
-				int idx = Random.Range (0, myPipes.Count - 1);
+				int idx = Random.Range (0, myPipes.Count);
 				// Each obstacle spawns at x = 5 and keeps its prefab's height.
 				GameObject g = (GameObject)Instantiate (myPipes [idx], new Vector3 (5, myPipes [idx].transform.position.y, 0), new Quaternion ());	
 				g.GetComponent<MoveLeft> ().GC = this;
