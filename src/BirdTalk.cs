@@ -21,7 +21,8 @@ public class BirdTalk : MonoBehaviour
 	/// </summary>
 	void OnCollisionEnter2D (Collision2D hit)
 	{
-		target.SendMessage (Message);
+		if (this.enabled)
+			target.SendMessage (Message);
 		this.enabled = false;
 	}
 }

@@ -81,7 +81,7 @@ namespace UnityEngine
 
 		public void SendMessage (string methodName)
 		{
-			Scene.Send (this, methodName, false);
+			Scene.Send (this, methodName);
 		}
 
 		public static GameObject Find (string name)
@@ -407,12 +407,11 @@ namespace UnityEngine
 				m.Invoke (b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters ().Length == 0 ? null : args, null);
 		}
 
-		// A message reaches every MonoBehaviour of the object; an event only the enabled ones.
-		internal static void Send (GameObject g, string method, bool enabledOnly, params object[] args)
+		// A message or an event reaches every MonoBehaviour of the object, enabled or not.
+		internal static void Send (GameObject g, string method, params object[] args)
 		{
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour> ().ToArray ())
-				if (b.enabled || !enabledOnly)
-					Call (b, method, args);
+				Call (b, method, args);
 		}
 
 		// Calls method on each enabled MonoBehaviour of an active object, after its Start.
@@ -449,12 +448,12 @@ namespace UnityEngine
 		{
 			BoxCollider2D c = g.GetComponent<BoxCollider2D> ();
 			if (c != null && c.enabled)
-				Send (g, "OnMouseDown", false);
+				Send (g, "OnMouseDown");
 		}
 
 		internal static void Hit (GameObject g)
 		{
-			Send (g, "OnCollisionEnter2D", true, new Collision2D ());
+			Send (g, "OnCollisionEnter2D", new Collision2D ());
 		}
 	}
 }
