@@ -144,13 +144,16 @@ public class GameController : MonoBehaviour
 		Sky.enabled = false;
 	}
 
-	void FixedUpdate ()
-    {
+	void Update ()
+	{
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             Application.Quit();
         }
-            
+	}
+
+	void FixedUpdate ()
+    {
 		if (GeneratePipes) {
             // Eases the bird's velocity toward a small upward value each tick instead of setting
             // it outright.
@@ -163,7 +166,7 @@ public class GameController : MonoBehaviour
 			ScoreWhite.text = i;
 			s.text = i;
 			velo = 1;
-			myTime += Time.smoothDeltaTime;
+			myTime += Time.deltaTime;
 			if (myTime >= PipeTimer) {
 				int idx = Random.Range (0, myPipes.Count);
 				// Each obstacle spawns at x = 5 and keeps its prefab's height.

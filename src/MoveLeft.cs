@@ -12,11 +12,11 @@ public class MoveLeft : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Uses smoothDeltaTime to match the spawn timer in GameController.
+		// Moves 2 units a second of frame time.
 		transform.Translate (Vector3.left * 2f * Time.smoothDeltaTime);
-		// Scores once when the obstacle crosses the narrow band between -3.4 and -3.3; Scoreactive
-		// blocks a repeat.
-		if (-3.4 < transform.position.x)
+		// Scores once when the obstacle crosses -3.3; the band below it takes this frame's step, so
+		// no frame jumps over it. Scoreactive blocks a repeat.
+		if (-3.4 - 2f * Time.smoothDeltaTime < transform.position.x)
 			if (transform.position.x < -3.3)
 				if (Scoreactive) {
 					Scoreactive = false;
