@@ -161,10 +161,7 @@ public class GameController : MonoBehaviour
             // Tilts the nose down toward -90 degrees over time; a flap resets it to 25.
             rotate.z = Mathf.Lerp(rotate.z, -90, Time.deltaTime);
 			myBird.transform.rotation = Quaternion.Euler (rotate);
-			TextMesh s = ScoreBlack;
-			string i = string.Empty + score;
-			ScoreWhite.text = i;
-			s.text = i;
+			ScoreBlack.text = ScoreWhite.text = score.ToString ();
 			velo = 1;
 			myTime += Time.deltaTime;
 			if (myTime >= PipeTimer) {

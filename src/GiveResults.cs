@@ -23,10 +23,7 @@ public class GiveResults : MonoBehaviour
 
 	public void Fill ()
 	{
-		TextMesh S = Score;
-		string H = GC.ScoreWhite.text;
-		ScoreBack.text = H;
-		S.text = H;
+		Score.text = ScoreBack.text = GC.ScoreWhite.text;
 		// Each best score is stored with its key name as a prefix, which is stripped here before
 		// parsing.
 		string i1 = PlayerPrefs.GetString ("BestScore1").Replace ("BestScore1#", string.Empty);
@@ -45,10 +42,7 @@ public class GiveResults : MonoBehaviour
 		}
 		// A new top score shifts the old first and second down one place.
 		if (s > p1) {
-			TextMesh P = ScoreBest;
-			string H1 = Score.text;
-			ScoreBestback.text = H1;
-			P.text = H1;
+			ScoreBest.text = ScoreBestback.text = Score.text;
 			PlayerPrefs.SetString ("BestScore1", "BestScore1#" + s);
 			PlayerPrefs.SetString ("BestScore2", "BestScore2#" + p1);
 			PlayerPrefs.SetString ("BestScore3", "BestScore3#" + p2);
@@ -56,26 +50,17 @@ public class GiveResults : MonoBehaviour
 			setMedal (1);
 
 		} else if (s > p2) {
-			TextMesh P = ScoreBest;
-			string H1 = p1.ToString ();
-			ScoreBestback.text = H1;
-			P.text = H1;
+			ScoreBest.text = ScoreBestback.text = p1.ToString ();
 			// The second and third entries are written with the new score and the old second.
 			PlayerPrefs.SetString ("BestScore2", "BestScore2#" + s);
 			PlayerPrefs.SetString ("BestScore3", "BestScore3#" + p2);
 			setMedal (2);
 		} else if (s > p3) {
-			TextMesh P = ScoreBest;
-			string H1 = p1.ToString ();
-			ScoreBestback.text = H1;
-			P.text = H1;
+			ScoreBest.text = ScoreBestback.text = p1.ToString ();
 			PlayerPrefs.SetString ("BestScore3", "BestScore3#" + s);
 			setMedal (3);
 		} else {
-			TextMesh P = ScoreBest;
-			string H1 = p1.ToString ();
-			ScoreBestback.text = H1;
-			P.text = H1;
+			ScoreBest.text = ScoreBestback.text = p1.ToString ();
 			setMedal (4);
 		}
 	}
