@@ -38,7 +38,6 @@ public class GiveResults : MonoBehaviour
 			p2 = int.Parse (i2);
 			p3 = int.Parse (i3);
 		} catch (System.Exception) {
-			;
 		}
 		// A new top score shifts the old first and second down one place.
 		if (s > p1) {

@@ -16,9 +16,9 @@ public class PlaySound : MonoBehaviour
 	/// <summary>
 	/// Plays on this object's AudioSource, so clips can overlap.
 	/// </summary>
-	public void PlayMySound (AudioClip i)
+	public void PlayMySound (AudioClip clip)
 	{
-		audio.PlayOneShot (i);
+		audio.PlayOneShot (clip);
 	}
 	// Update is called once per frame
 	void Update ()
